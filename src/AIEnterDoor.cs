@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AIEnterDoor : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
