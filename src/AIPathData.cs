@@ -52,9 +52,8 @@ public class AIPathData : MonoBehaviour
                 {
                     continue;
                 }
-                // Split cuts at every '_', so only the text up to the next underscore is kept:
-                // "1_cry_start" stores "cry".
-                string[] ps = pp.Split('_');
+                // Only the first '_' separates the index, so "1_cry_start" stores "cry_start".
+                string[] ps = pp.Split('_', 2);
                 if (ps != null && ps.Length > 1)
                 {
                     eventDic.Add(int.Parse(ps[0]), ps[1]);

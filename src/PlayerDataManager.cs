@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerDataManager : MSingleton<PlayerDataManager>
+{
+    public bool isNewbie;//新手阶段
+}
