@@ -21,4 +21,4 @@ foreach (AIPathControl ai in town.characters)
     Console.WriteLine($"  {ai.name} at {ai.transform.position}, playing {skeleton.AnimationState.current?.animationName}, skin {ai.GetComponent<AISpineControl>().nowSkinName}");
 }
 GameObject thief = GameObject.Find("Thief");
-Console.WriteLine(thief == null ? "  no thief in sight" : "  the thief hides at " + thief.transform.parent.name);
+Console.WriteLine(thief == null ? "  no thief in sight" : "  the thief shows at " + thief.transform.parent.name);
