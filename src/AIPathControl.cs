@@ -95,8 +95,8 @@ public class AIPathControl : AILerp
             return;
         }
 
-        // Only the first call of a leg starts the walk animation; OnTargetReached clears the flag
-        // again.
+        // Only the first call of a leg starts the walk animation; OnTargetReached and StoryMove
+        // clear the flag again.
         if (isMove)
         {
             return;
@@ -556,8 +556,10 @@ public class AIPathControl : AILerp
         storyMoveOutPut = outPut;
         Debug.Log("-----------------StoryMove node:" + node + "    outPut:" + outPut);
 
-        // Stop sets speed 0 and idle before the route is replaced.
+        // Stop sets speed 0 and idle before the route is replaced; the move is a new leg, so its
+        // first step starts the walk animation again.
         Stop();
+        isMove = false;
 
         // Clearing the route and both flags makes SetNextTarget return at once. After a story move
         // the character stays at the node, and its patrol route is gone for this instance.

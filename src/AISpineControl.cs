@@ -86,11 +86,12 @@ public class AISpineControl : SpineChangeSkin2D
         {
             b = true;
         }
+        // A new animation cancels a pending switch to cry_loop.
+        CancelInvoke("SetAnimCry");
         if (anim.Equals(AIAnim.ai_anim_cry_start))
         {
             curTrackEntry = mSpineSkeleton.AnimationState.SetAnimation(0, anim, false);
-            // cry_start plays once and cry_loop takes over 0.667 s later. A SetAnim call within
-            // that time does not cancel the switch.
+            // cry_start plays once and cry_loop takes over 0.667 s later.
             Invoke("SetAnimCry", 0.667f);
         }
         else

@@ -134,9 +134,8 @@ public class ThiefGameControl : MonoBehaviour {
             thiefObj = MSingleton<ResourceManager>.Ins.LoadAndCreatGameObj(ResType.AI, "Thief",false,null);
         }
 
-        // The int Range excludes its upper bound, so index 0 and the last node are never picked;
-        // with two or fewer nodes this is always 1, which throws when the list has only one entry.
-        int id = UnityEngine.Random.Range(1, nodeList.Count - 1);
+        // The int Range excludes its upper bound, so any node may be picked.
+        int id = UnityEngine.Random.Range(0, nodeList.Count);
         nodeList[id].use = true;
         thiefObj.transform.SetParent(nodeList[id].node.transform);
         thiefObj.transform.localPosition = Vector3.zero;

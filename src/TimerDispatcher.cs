@@ -59,10 +59,14 @@ public class TimerDispatcher
                     lock (TimerLock)
                     {
                         // The index is looked up again because the action may have added or
-                        // removed timers; if it deleted its own entry, IndexOf returns -1 and
-                        // RemoveAt throws.
-                        i = m_ls.IndexOf(item);
-                        m_ls.RemoveAt(i);
+                        // removed timers; if it deleted its own entry, the next timer already
+                        // stands at i.
+                        int index = m_ls.IndexOf(item);
+                        if (index >= 0)
+                        {
+                            m_ls.RemoveAt(index);
+                            i = index;
+                        }
                         i--;
                     }
                 }
@@ -74,6 +78,9 @@ public class TimerDispatcher
                         // rate, e.g. interval 100 fires at 100, 200, 300 ms even when ticks are
                         // late.
                         item.nextTickTime += item.interval;
+                        // The action may have deleted timers before this one, or this one.
+                        int index = m_ls.IndexOf(item);
+                        i = index >= 0 ? index : i - 1;
                     }
                 }
             }

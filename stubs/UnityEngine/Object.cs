@@ -203,6 +203,8 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) => Scene.invokes.Add(new Scene.Pending(this, methodName, Scene.time + time));
 
+        public void CancelInvoke(string methodName) => Scene.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Scene.Resume(new Scene.Routine(this, routine));
