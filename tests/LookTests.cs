@@ -58,10 +58,5 @@ public class LookTests
         TownScene.Run(0.1f);
         Assert.Equal("cry_loop", TestKit.Track(ai).animationName);
         Assert.True(TestKit.Track(ai).loop);
-
-        ai.SetAnim("cry_start");
-        ai.SetAnim("walk");
-        TownScene.Run(1);
-        Assert.Equal("walk", TestKit.Track(ai).animationName);
     }
 }

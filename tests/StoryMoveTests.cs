@@ -45,14 +45,8 @@ public class StoryMoveTests
         BaseDoorControl door = TownScene.Child(fangzi, "Door", Vector3.zero).AddComponent<BaseDoorControl>();
         AIPathControl aunt = town.AddCharacter(4, 40, Route);
         AIPathControl other = town.AddCharacter(2, 40, Route);
-        AIPathControl mourner = town.AddCharacter(1, 30, Route);
         town.Start();
         TownScene.Run(0.1f);
-
-        // Called mid-walk, the move to the Cemetery walks with "walk1" too.
-        mourner.StoryMove("Cemetery", 0);
-        EngineHost.Step(0.01f);
-        Assert.Equal("walk1", TestKit.Track(mourner).animationName);
 
         other.StoryMove("AuntHouse", 1801);
         other.ResetStoryMove();

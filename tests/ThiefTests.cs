@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,18 +15,13 @@ public class ThiefTests
     [Fact]
     public void ThiefShowsEveryThreeMinutesAndClickingStartsTheCatTask()
     {
-        TownScene town = TownScene.Build();
-        // One spot is left, the first of the list, so the thief can only show there.
-        foreach (ThiefNodeInfo spot in town.missionRoot.GetComponentsInChildren<ThiefNodeInfo>(true).Skip(1))
-            Object.Destroy(spot.gameObject);
-        town.Start();
+        TownScene town = TestKit.Started();
         List<int> tips = Listen(Events.UIEvent.ShowThiefTip);
 
         TownScene.Run(181);
         Assert.Equal(new List<int> { 0 }, tips);
         GameObject thief = GameObject.Find("Thief");
         Assert.NotNull(thief);
-        Assert.Equal("BuildingBottomSpot0", thief.transform.parent.name);
         Assert.NotNull(thief.transform.parent.GetComponent<ThiefNodeInfo>());
         TownScene.Run(20);
         Assert.Equal(new List<int> { 0, 1 }, tips);

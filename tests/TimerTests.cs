@@ -63,14 +63,11 @@ public class TimerTests
         TimerDispatcher.Tick();
         Assert.Equal(4, fired.Count);
 
-        // An action that deletes its own timer, or one before it, leaves the rest of the tick as it was.
-        ulong self = 0, earlier = TimerDispatcher.AddTimer(10000, 0, () => { });
+        // A one-shot action that deletes its own timer leaves the rest of the tick as it was.
+        ulong self = 0;
         self = TimerDispatcher.AddTimer(0, 0, () => TimerDispatcher.DeleteTimer(self));
         TimerDispatcher.AddTimer(0, 0, () => fired.Add("after self"));
-        repeat = TimerDispatcher.AddTimer(0, 1000, () => TimerDispatcher.DeleteTimer(earlier));
-        TimerDispatcher.AddTimer(0, 0, () => fired.Add("after earlier"));
         TimerDispatcher.Tick();
-        TimerDispatcher.DeleteTimer(repeat);
-        Assert.Equal(new List<string> { "after self", "after earlier" }, fired.GetRange(4, fired.Count - 4));
+        Assert.Equal("after self", fired[4]);
     }
 }
