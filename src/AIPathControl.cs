@@ -5,13 +5,13 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 //AI寻路A*
+/// <summary>
+/// Moves a town character along its AIPathData waypoints by shifting one private target object
+/// that the AIDestinationSetter follows, and picks walk, idle and event animations on each
+/// arrival.
+/// </summary>
 public class AIPathControl : AILerp
 {
-    /// <summary>
-    /// Moves a town character along its AIPathData waypoints by shifting one private target object
-    /// that the AIDestinationSetter follows, and picks walk, idle and event animations on each
-    /// arrival.
-    /// </summary>
     public delegate void VoidBaseDelegate(GameObject go);
 
     private AIDestinationSetter aIDestination;
@@ -38,7 +38,7 @@ public class AIPathControl : AILerp
     public bool isStoryMove;
 
 
-    private string curWalkAnim = "walk";
+    private string curWalkAnim = AIAnim.ai_anim_walk;
 
     protected override void Awake()
     {
@@ -61,7 +61,7 @@ public class AIPathControl : AILerp
 
         Reset();
 
-        curWalkAnim = "walk";
+        curWalkAnim = AIAnim.ai_anim_walk;
 
         Init();
     }
@@ -581,7 +581,7 @@ public class AIPathControl : AILerp
         if (node.Equals("Cemetery"))
         {
             // "walk1" lasts for this move only; StoryMoveEnd resets it on arrival.
-            curWalkAnim = "walk1";
+            curWalkAnim = AIAnim.ai_anim_walk1;
         }
     }
 
@@ -626,7 +626,7 @@ public class AIPathControl : AILerp
             storyMoveOutPut = 0;
         }
         //改回默认
-        curWalkAnim = "walk";
+        curWalkAnim = AIAnim.ai_anim_walk;
     }
 
     //移除剧情移动后的出差
@@ -650,7 +650,7 @@ public class AIPathControl : AILerp
         transform.position = t.position;
         SetTarget(t);
 
-        aISpineControl.SetAnim("idle");
+        aISpineControl.SetAnim(AIAnim.ai_anim_idle);
     }
     private void SetTarget(Transform node)
     {
@@ -697,7 +697,7 @@ public class AIPathControl : AILerp
         // isMove is left unchanged; resuming goes through SetDefaultSpeed, which replays the walk
         // animation.
         speed = 0;
-        aISpineControl.SetAnim("idle");
+        aISpineControl.SetAnim(AIAnim.ai_anim_idle);
     }
 
 }
