@@ -23,8 +23,7 @@ public class RaycastTest : MonoBehaviour {
 		if(Input.GetMouseButtonDown(0))
         {
             Ray r = mCamera.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hit= new RaycastHit();
-            if(Physics.Raycast(r,out hit))
+            if(Physics.Raycast(r,out RaycastHit hit))
             {
                 // Most targets are matched by object name, so renaming them in the scene stops
                 // their reaction.

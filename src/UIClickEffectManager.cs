@@ -30,8 +30,6 @@ public class UIClickEffectManager : MSingleton<UIClickEffectManager>{
         w = size.x;
         h = size.y;
 
-        Vector2 screenSize = new Vector2(Screen.width, Screen.height);
-
         // Matches the scaler mode: 0 scales both axes by width and 1 by height, e.g. 1280 / 640
         // gives 2; any blend in between falls back to per-axis ratios, which is only approximate.
         if (cs.matchWidthOrHeight == 0)
@@ -89,11 +87,10 @@ public class UIClickEffectManager : MSingleton<UIClickEffectManager>{
         // Only x and y are kept, so objects behind the camera still map to a position.
         Vector2 pos = MSingleton<GameMainManager>.Ins.mSceneMainCamera.WorldToScreenPoint(worldobj.transform.position);
 
-        Vector2 newPos = pos;
         // Uses the same screen-to-reference rate as the click effect.
-        newPos.x = newPos.x * MSingleton<UIClickEffectManager>.Ins.rate.x;
-        newPos.y = newPos.y * MSingleton<UIClickEffectManager>.Ins.rate.y;
+        pos.x = pos.x * MSingleton<UIClickEffectManager>.Ins.rate.x;
+        pos.y = pos.y * MSingleton<UIClickEffectManager>.Ins.rate.y;
 
-        return newPos;
+        return pos;
     }
 }

@@ -186,8 +186,7 @@ public class UIManager : MSingleton<UIManager>
             // This overload always uses the panel's default layer.
             MSingleton<StoryManager>.Ins.StartOrPauseThief(false);
         }
-        PanelRootLv lv = PanelRootLv.None;
-        return Open(name, lv, objs);
+        return Open(name, PanelRootLv.None, objs);
 
     }
 
@@ -237,8 +236,7 @@ public class UIManager : MSingleton<UIManager>
     /// <param name="name"></param>
     public void CloseIfOpen(PanelName name)
     {
-        bool b = this.IsPanelOpen(name);
-        if(b)
+        if(IsPanelOpen(name))
         {
             Close(name);
         }
@@ -246,8 +244,7 @@ public class UIManager : MSingleton<UIManager>
 
     public bool IsTop(PanelName name)
     {
-        var topName = this.GetNowUITop();
-        return topName == name;
+        return GetNowUITop() == name;
     }
 
     public bool IsSecondTop(PanelName name)

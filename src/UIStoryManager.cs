@@ -55,8 +55,7 @@ public class UIStoryManager : MSingleton<UIStoryManager>{
 		// not seen until ClearData.
 		if(!mStorysDic.ContainsKey(step))
 		{
-			List<UIStoryData.Param> storys = new List<UIStoryData.Param>();
-			storys = MSingleton<MissionManager>.Ins.mUIStoryData.param.FindAll(obj=>obj.need==step);
+			List<UIStoryData.Param> storys = MSingleton<MissionManager>.Ins.mUIStoryData.param.FindAll(obj=>obj.need==step);
 			mStorysDic.Add(step,storys);
 			return storys;
 		}
